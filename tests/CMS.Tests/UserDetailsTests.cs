@@ -102,4 +102,12 @@ public class UserDetailsTests(SiteFixture objSite) : IClassFixture<SiteFixture>
         Assert.Equal("-1,MUM,*PUN", Options(strHtml, "ddlCity"));
         Assert.DoesNotContain("selected", await Get("Default.aspx?userId=NOBODY"));
     }
+
+    [Fact]
+    public async Task CheckAvailabilityEndpointAnswersUserIdAndMobileNo()
+    {
+        Assert.Equal("False|User Id is not available", await Get("CheckAvailability.ashx?userId=rkumar"));
+        Assert.Equal("True|User Id is available", await Get("CheckAvailability.ashx?userId=newuser"));
+        Assert.Equal("False|Mobile No is already registered", await Get("CheckAvailability.ashx?mobileNo=9876543210"));
+    }
 }

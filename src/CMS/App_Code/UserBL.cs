@@ -29,6 +29,16 @@ namespace FT.UserBL
             return GetResponse(GetUser(strUserId) == null, "WAVTS1", "WAVTS2");
         }
 
+        public static GenericResponse CheckMobileNoAvailability(string strMobileNo)
+        {
+            bool blnAvailable = true;
+            foreach (DataRow drUser in CacheManager.GetDataFromCache().Tables["User"].Rows)
+            {
+                blnAvailable = blnAvailable && GenericMethods.UnCompress((string)drUser["MobileNo"]) != strMobileNo;
+            }
+            return GetResponse(blnAvailable, "WAVTS4", "WAVTS5");
+        }
+
         private static GenericResponse GetResponse(bool blnStatus, string strTrueMsgCode, string strFalseMsgCode)
         {
             GenericResponse objResponse = new GenericResponse();

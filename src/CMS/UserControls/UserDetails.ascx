@@ -17,3 +17,37 @@
 <asp:RegularExpressionValidator ID="revMobileNo" runat="server" ControlToValidate="txtMobile" ValidationExpression="[0-9]{10}" ErrorMessage="Mobile: 10 digits" Display="None" EnableClientScript="false" />
 <asp:CustomValidator ID="cvUserDetails" runat="server" OnServerValidate="ValidateUserDetails" /></td></tr>
 </table>
+<script type="text/javascript">
+var C_V_ALPHANUM = 'A-Za-z0-9';
+function ValidatKeyPress(e, strValid, blnSpace) {
+    return e.key.length > 1 || new RegExp('^[' + (blnSpace ? ' ' : '') + strValid + ']$').test(e.key);
+}
+function AlphaNumericForAddress(e) {
+    return ValidatKeyPress(e, C_V_ALPHANUM + ',./#-', true);
+}
+function NumericOnly(e) {
+    return ValidatKeyPress(e, '0-9', false);
+}
+function checkTextAreaMaxLength(txtArea, e, strMaxLength) {
+    return e.key.length > 1 || e.ctrlKey || txtArea.value.length < strMaxLength;
+}
+function CheckAvail(strQuery, strId, fnShow) {
+    var strValue = document.getElementById(strId).value.trim(), objRequest = new XMLHttpRequest();
+    objRequest.onload = function () { fnShow(objRequest.responseText.split('|')); };
+    if (strValue != '') {
+        objRequest.open('GET', '<%= ResolveUrl("~/CheckAvailability.ashx") %>?' + strQuery + '=' + encodeURIComponent(strValue));
+        objRequest.send();
+    }
+    return true;
+}
+function CheckUserIdAvail() {
+    return CheckAvail('userId', '<%= txtUserId.ClientID %>', function (arrResponse) {
+        var lblUserID = document.getElementById('<%= lblUserID.ClientID %>');
+        lblUserID.innerText = arrResponse[1];
+        lblUserID.style.color = arrResponse[0] == 'True' ? '#064aae' : '#c60303';
+    });
+}
+function CheckMobileNoAvail() {
+    return CheckAvail('mobileNo', '<%= txtMobile.ClientID %>', function (arrResponse) { alert(arrResponse[1]); });
+}
+</script>

@@ -16,7 +16,7 @@ public partial class UserControls_UserDetails : System.Web.UI.UserControl
     {
         if (!IsPostBack)
         {
-            this.txtMobile.MaxLength = 10;
+            this.txtMobile.MaxLength = ConfigManager.MOBILE_NO_LENGTH;
             this.PopulateDropdownList(this.ddlState, CacheManager.GetStateMasterFromCache(), "sStateDesc", "sStateCode", null);
 
             ListItem liFstItemState = new ListItem();

@@ -196,7 +196,7 @@ public partial class UserControls_UserDetails : System.Web.UI.UserControl
             
             String strSelectedState;
             //get selected state value
-            strSelectedState = this.ddlState.SelectedValue.ToString();
+            strSelectedState = this.ddlState.SelectedValue;
             //remove existing items
             this.ddlCity.Items.Clear();
             this.PopulateDropdownList(this.ddlCity, CacheManager.GetCityMasterFromCache(strSelectedState), "sCityDesc", "sCityCode", null);
@@ -232,12 +232,12 @@ public partial class UserControls_UserDetails : System.Web.UI.UserControl
 
                 DataTable dtState;
                 //get selected city value
-                strSelectedCity = ddlCity.SelectedValue.ToString();
+                strSelectedCity = ddlCity.SelectedValue;
                 //Get State for selected city
                 dtState = CacheManager.GetStateForCityFromCache(strSelectedCity);
                 String strStateCode;
                 strStateCode = Convert.ToString(dtState.Rows[0][2]);
-                ddlState.SelectedValue = strStateCode.ToString();
+                ddlState.SelectedValue = strStateCode;
                 //Reload the cities of that state
                 ChangeState(strStateCode, strSelectedCity);
             }
